@@ -2,8 +2,8 @@
 # Runs the built launcher under Mono in an empty folder against stubs/update-server.
 cd "$(dirname "$0")/.."
 root=$PWD
-dotnet build -nologo -v q src/_edit_win64_mingw/launcher >/dev/null || exit 1
-dotnet build -nologo -v q stubs/AeroGen -o stubs/upload >/dev/null || exit 1
+dotnet build -nologo -v q src/_edit_win64_mingw/launcher || exit 1
+dotnet build -nologo -v q stubs/AeroGen -o stubs/upload || exit 1
 port=18085
 stubs/update-server $port > /dev/null 2>&1 & server=$!
 dir=$(mktemp -d)
