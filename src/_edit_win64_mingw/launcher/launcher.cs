@@ -41,7 +41,7 @@ namespace updater
 
             System.Threading.Thread.Sleep(3000);
             Console.WriteLine("Download files ...");
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < arrFiles.Length; i++)
             {
                 Console.Write("check {0}\t... ", arrFiles[i]);
                 if (!File.Exists(arrFiles[i]))
