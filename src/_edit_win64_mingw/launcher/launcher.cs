@@ -39,7 +39,7 @@ namespace updater
                     "zlib1.dll",
                    };
 
-            System.Threading.Thread.Sleep(3000);
+            Thread.Sleep(3000);
             Console.WriteLine("Download files ...");
             for (int i = 0; i < arrFiles.Length; i++)
             {
